@@ -337,6 +337,7 @@ namespace Torvoza.Eip
 
         public DataSet GetGoodsLabelByBoxNo(string boxNo)
         {
+            if (this.labelViewer1 == null) return new DataSet();
             DataTable dt = this.labelViewer1.DataSource.Clone();
 
             var eArr = from r in this.labelViewer1.DataSource.AsEnumerable()
