@@ -64,7 +64,11 @@ insert into GoodsLabel (LabelNo, Goods_No, ColorID, Size, BoxNo) values
                     Messages.Add((string)open.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(open));
                     open.Close();
                 }
-                else if (open is Torvoza.Controls.SelectForm) open.AcceptButton.PerformClick();
+                else if (open is Torvoza.Controls.SelectForm)
+                {
+                    open.AcceptButton.PerformClick();
+                    open.Close(); // a list that OK did not close ends as cancelled
+                }
             }
         }
 
