@@ -82,7 +82,11 @@ namespace DevExpress.XtraEditors
 
     public class LabelControl : Label
     {
-        public LabelControl() => Appearance.Changed = () => { if (!Appearance.ForeColor.IsEmpty) ForeColor = Appearance.ForeColor; };
+        public LabelControl()
+        {
+            AutoSize = true; // sized to its text, as DevExpress' label is
+            Appearance.Changed = () => { if (!Appearance.ForeColor.IsEmpty) ForeColor = Appearance.ForeColor; };
+        }
         public AppearanceObject Appearance { get; } = new AppearanceObject();
     }
 
