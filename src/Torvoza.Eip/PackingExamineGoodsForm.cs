@@ -253,12 +253,12 @@ namespace Torvoza.Eip
             {
                 if (goodsIntegrateInputer1.barcodeScan1.Quantity > 0 && IsLabelExist(goodsIntegrateInputer1.barcodeScan1.Barcode))
                 {
-                    ((CommonCustomerEventArgs)(object)e).Cancel = true;
+                    ((CommonCustomerEventArgs)e).Cancel = true;
                     return;
                 }
                 if (goodsIntegrateInputer1.barcodeScan1.Quantity < 0 && !IsLabelCanNegative(goodsIntegrateInputer1.barcodeScan1.Barcode, "", ""))
                 {
-                    ((CommonCustomerEventArgs)(object)e).Cancel = true;
+                    ((CommonCustomerEventArgs)e).Cancel = true;
                     return;
                 }
 
@@ -489,15 +489,15 @@ namespace Torvoza.Eip
         #region 扫描处理货品dataSource
 
 
-        private void BillGetDataByBarcodeScan(DataTable dtGoods, DataRow drBarocde, string boxNo)
+        private void BillGetDataByBarcodeScan(DataTable dtGoods, DataRow drBarcode, string boxNo)
         {
-            string Goods_No = ConvertService.ConvertToString(drBarocde["Goods_No"]);
-            string Goods_Name = ConvertService.ConvertToString(drBarocde["Goods_Name"]);
-            string ColorID = ConvertService.ConvertToString(drBarocde["ColorID"]);
-            string Color = ConvertService.ConvertToString(drBarocde["Color"]);
-            string Long = ConvertService.ConvertToString(drBarocde["Long"]);
-            string Size = ConvertService.ConvertToString(drBarocde["Size"]);
-            int Quantity = ConvertService.ConvertToInt(drBarocde["Quantity"]);
+            string Goods_No = ConvertService.ConvertToString(drBarcode["Goods_No"]);
+            string Goods_Name = ConvertService.ConvertToString(drBarcode["Goods_Name"]);
+            string ColorID = ConvertService.ConvertToString(drBarcode["ColorID"]);
+            string Color = ConvertService.ConvertToString(drBarcode["Color"]);
+            string Long = ConvertService.ConvertToString(drBarcode["Long"]);
+            string Size = ConvertService.ConvertToString(drBarcode["Size"]);
+            int Quantity = ConvertService.ConvertToInt(drBarcode["Quantity"]);
 
 
             DataRow dr = null;
@@ -547,14 +547,14 @@ namespace Torvoza.Eip
         /// 根据扫描条码，获取当前操作的箱号
         /// </summary>
         /// <returns></returns>
-        private string GetCurrentBoxNoByScan(DataRow drBarocde, string labelNo, bool isScanNegative)
+        private string GetCurrentBoxNoByScan(DataRow drBarcode, string labelNo, bool isScanNegative)
         {
-            string Goods_No = ConvertService.ConvertToString(drBarocde["Goods_No"]);
-            string ColorID = ConvertService.ConvertToString(drBarocde["ColorID"]);
-            string Long = ConvertService.ConvertToString(drBarocde["Long"]);
-            string Size = ConvertService.ConvertToString(drBarocde["Size"]);
-            int Quantity = ConvertService.ConvertToInt(drBarocde["Quantity"]);
-            string SizeFieldName = ConvertService.ConvertToString(drBarocde["SizeFieldName"]);
+            string Goods_No = ConvertService.ConvertToString(drBarcode["Goods_No"]);
+            string ColorID = ConvertService.ConvertToString(drBarcode["ColorID"]);
+            string Long = ConvertService.ConvertToString(drBarcode["Long"]);
+            string Size = ConvertService.ConvertToString(drBarcode["Size"]);
+            int Quantity = ConvertService.ConvertToInt(drBarcode["Quantity"]);
+            string SizeFieldName = ConvertService.ConvertToString(drBarcode["SizeFieldName"]);
 
             if (radioBtnBoxNo.Checked)
             {
@@ -932,11 +932,10 @@ namespace Torvoza.Eip
 
         private void Speak(string message)
         {
-            DotNetSpeech.SpeechVoiceSpeakFlags SpFlags = new DotNetSpeech.SpeechVoiceSpeakFlags();
-            SpFlags = DotNetSpeech.SpeechVoiceSpeakFlags.SVSFlagsAsync;
-            Type obj = Type.GetTypeFromCLSID(new Guid("96749377-3391-11D2-9EE3-00C04F797396"));
+            DotNetSpeech.SpeechVoiceSpeakFlags SpFlags = DotNetSpeech.SpeechVoiceSpeakFlags.SVSFlagsAsync;
+            Type voiceType = Type.GetTypeFromCLSID(new Guid("96749377-3391-11D2-9EE3-00C04F797396"));
 
-            DotNetSpeech.SpVoice spVoice = (DotNetSpeech.SpVoice)Activator.CreateInstance(obj);
+            DotNetSpeech.SpVoice spVoice = (DotNetSpeech.SpVoice)Activator.CreateInstance(voiceType);
             spVoice.Speak(message, SpFlags);
         }
 
