@@ -12,8 +12,8 @@ using Xunit;
 
 namespace Torvoza.Eip.Tests
 {
-    /// <summary>One test a job of the screen (shared/GAPS.md).</summary>
-    public class JobTests
+    /// <summary>What a warehouse worker does on the screen, one test each.</summary>
+    public class ExaminationTests
     {
         [Theory, InlineData(true, 2), InlineData(false, 1)]
         public void StartOpensBoxModeWithCaptionsAndLabelTabInLabelMode(bool labelMode, int tabs)
